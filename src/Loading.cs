@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; exists as an attachable component.
+/// </summary>
+public class Loading : MonoBehaviour {
+}
