@@ -115,6 +115,8 @@ public class CheckPointScript : MonoBehaviour
                     }
                     GameObject.Find("UIManager").GetComponent<UIManager>().ShowLevelSuccess();
                     Player.GetComponent<HeroCtrl>().StopPlayer();
+                    // Level 2 starts afresh on this arrival.
+                    PlayerPrefs.SetInt("FromLevel1", 1);
 
                     // UnlockedLevel is only raised, never lowered; it defaults to 1.
                     if (PlayerPrefs.GetInt("UnlockedLevel", 1) <= 1)
@@ -206,8 +208,9 @@ public class CheckPointScript : MonoBehaviour
         prefab.SetActive(true);
         prefab.GetComponent<NavAgentMove>().enabled = true;
         prefab.GetComponent<AIEnemyHit>().enabled = true;
-        // Every prisoner receives this checkpoint's prisonersCount.
+        // Every prisoner receives this checkpoint's prisonersCount and manager.
         prefab.GetComponent<HealthScript>().prisonersCount = prisonersCount;
+        prefab.GetComponent<HealthScript>().CPM = CPM;
 
         if (this.gameObject.name == "OptionalCP")
         {

@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour {
 
 	//CAR SELECTING
 	public int carIndex;
-	private List<GameObject> endpointsList;
+	public List<GameObject> endpointsList;
 	//OCEANS
 	public GameObject Ocean;
 
@@ -172,6 +172,19 @@ public class GameManager : MonoBehaviour {
 		
 	}	
 	
+	/// <summary>
+	/// Takes the car controls from object "MAIN", the level that LevelSelection stored, and that level's car
+	/// and objects, before any script reads them.
+	/// </summary>
+	void Awake()
+	{
+		Car_Control = GameObject.Find("MAIN").GetComponent<CarMain>();
+		UI_Controller = GameObject.Find("MAIN").GetComponent<UIControllerEdy>();
+		CurrentLevelNum = PlayerPrefs.GetInt("CurrentLevel", 1);
+		Bus = Cars[carIndex];
+		CurrentLevelObject = Levels[CurrentLevelNum - 1];
+	}
+
 	/// <summary>
 	/// Picks the car for each level; other levels keep the current selection.
 	/// </summary>

@@ -35,6 +35,13 @@ public class MainMenuSave : MonoBehaviour {
         if (Application.loadedLevelName == "Level1Ship")
         {
             PlayerPrefs.SetInt("HASWEAPON", 0);
+
+            // A fresh install has no save yet: it starts from checkpoint 0.
+            if (!System.IO.File.Exists(Application.persistentDataPath + "/savedLevel1.gd"))
+            {
+                ResetAll();
+                SaveLevel1();
+            }
             
             LoadLevel1();
 
@@ -52,9 +59,9 @@ public class MainMenuSave : MonoBehaviour {
         }
         else if (Application.loadedLevelName == "Level2Ship")
         {
-            // FromLevel1 = 1 marks a fresh arrival from level 1: the flag is cleared and a reset
-            // state is saved before LoadLevel2 reads it back.
-            if (PlayerPrefs.GetInt("FromLevel1", 0) == 1)
+            // FromLevel1 = 1 marks a fresh arrival from level 1, and a fresh install has no save yet:
+            // the flag is cleared and a reset state is saved before LoadLevel2 reads it back.
+            if (PlayerPrefs.GetInt("FromLevel1", 0) == 1 || !System.IO.File.Exists(Application.persistentDataPath + "/savedLevel2.gd"))
             {
 
                 PlayerPrefs.SetInt("FromLevel1", 0);
@@ -212,8 +219,7 @@ public class MainMenuSave : MonoBehaviour {
 		print("LOAD LEVEL 1");
 		SaveLoad.LoadLevel1();
 		
-        // Reads entry 0 only; it needs savedLevel1.gd or an earlier SaveLevel1 this session, or
-        // the empty list makes [0] throw.
+        // Reads entry 0 only, which Awake has saved on a fresh install.
         Player.transform.position = new Vector3(SaveLoad.Level1[0].Player.Position.x,
 			                                        SaveLoad.Level1[0].Player.Position.y,
 			                                        SaveLoad.Level1[0].Player.Position.z);

@@ -64,7 +64,7 @@ public class MilkCustomer : MonoBehaviour {
 			
 			// The level completes when the delivered count reaches the required count.
 			if (MilkShop.GetComponent<MilkManager>().DropPointsLeft == MilkShop.GetComponent<MilkManager>().MilkBottles_Required) {
-				GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
+				GameObject.Find("GameManager").GetComponent<GameManager>().LevelSuccess();
 			}	
 			}
 		}

@@ -103,7 +103,7 @@ public class MilkManager : MonoBehaviour {
 		if (TankFill_Slider.GetComponent<Image>().fillAmount== 0 && renderer.collider) {			
 			gameObject.collider.enabled = false;
 			if (Application.loadedLevel == 2 || Application.loadedLevel == 4){
-				GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
+				GameObject.Find("GameManager").GetComponent<GameManager>().LevelSuccess();
 			}	
 		}
 	}
