@@ -218,8 +218,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies an object with its children and components. A field that points into the original's
-        /// hierarchy points at the copy's counterpart.
+        /// Copies an object with its children and components: the scripts' public fields and the engine
+        /// components' state, as the engine serializes them. A field that points into the original's hierarchy
+        /// points at the copy's counterpart.
         /// </summary>
         internal static Object Clone(Object original, Pose? pose)
         {
@@ -264,7 +265,8 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(to, Remap(f.GetValue(from), map));
+                    if (f.IsPublic || t.Assembly == typeof(Engine).Assembly)
+                        f.SetValue(to, Remap(f.GetValue(from), map));
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
         }
 

@@ -86,6 +86,12 @@ namespace UnityEngine
                 float ex = (float)Math.Asin(sx);
                 float ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
                 float ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                if (Math.Abs(sx) > 0.9999f)
+                {
+                    // Pointing straight up or down: the turn is all put on Y.
+                    ey = (float)Math.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z));
+                    ez = 0;
+                }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
         }
@@ -93,7 +99,7 @@ namespace UnityEngine
         static float Wrap(float angle)
         {
             angle %= 360f;
-            if (angle < 0) angle += 360f;
+            if (angle <= 0) angle += 360f;
             return angle >= 359.9999f ? 0 : angle;
         }
 

@@ -89,11 +89,11 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (active == value) return;
-            bool was = activeInHierarchy;
+            List<MonoBehaviour> all = GetAll<MonoBehaviour>(true);
+            List<bool> before = all.ConvertAll(b => b.gameObject.activeInHierarchy);
             active = value;
-            if (was == activeInHierarchy) return;
-            foreach (MonoBehaviour b in GetAll<MonoBehaviour>(true))
-                if (b.gameObject.activeInHierarchy == value) b.ActiveChanged(value);
+            for (int i = 0; i < all.Count; i++)
+                if (all[i].gameObject.activeInHierarchy != before[i]) all[i].ActiveChanged(value);
         }
 
         internal void Attach(Component c)
