@@ -145,8 +145,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Starts a coroutine; none starts on an inactive object, as in the engine.</summary>
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             Coroutine c = new Coroutine { owner = owner, routine = routine };
             if (Step(c)) coroutines.Add(c);
             return c;
@@ -155,12 +161,15 @@ namespace UnityEngine
         /// <summary>Runs the routine to its next yield; false once it has ended.</summary>
         static bool Step(Coroutine c)
         {
-            if (!c.owner || !c.routine.MoveNext()) return false;
+            if (!c.owner || !c.routine.MoveNext() || !c.owner.gameObject.activeInHierarchy) return false;
             object wait = c.routine.Current;
             c.resumeFrame = frameCount + 1;
             c.resumeAt = wait is WaitForSeconds w ? Time.time + w.seconds : 0;
             return true;
         }
+
+        /// <summary>Deactivating an object stops its coroutines.</summary>
+        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
 
         static void RunCoroutines()
         {

@@ -230,6 +230,7 @@ namespace UnityEngine
         internal void ActiveChanged(bool nowActive)
         {
             if (nowActive && !awakened) { Engine.Wake(this); return; }
+            if (!nowActive) Engine.StopCoroutines(this);
             if (awakened && enabled) Engine.CallMethod(this, nowActive ? "OnEnable" : "OnDisable", null);
         }
 
