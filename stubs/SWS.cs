@@ -1,4 +1,5 @@
-// Stand-in for the spline mover package: it keeps a speed, reports it and stops; it moves nothing by itself.
+// Stand-in for the spline mover package: it keeps a speed and reports it; Stop ends its movement, which the
+// stand-in does not perform, and leaves the speed it had.
 using UnityEngine;
 
 namespace SWS
@@ -6,9 +7,10 @@ namespace SWS
     public class splineMove : MonoBehaviour
     {
         public float speed;
+        public bool isMoving = true;
 
         public float getCurrentSpeed() { return speed; }
 
-        public void Stop() { speed = 0; }
+        public void Stop() { isMoving = false; }
     }
 }

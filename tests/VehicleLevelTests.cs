@@ -381,7 +381,9 @@ public class VehicleLevelTests : SceneTest
         Assert.False(GameObject.Find("Engine").rigidbody.isKinematic || rails.mainCamera.activeSelf);
         Engine.Run(11.8f);
         Assert.Empty(train.GetComponentsInChildren<CharacterJoint>());
-        Assert.True(GameObject.Find("Coach").rigidbody.angularVelocity.magnitude > 0 && !GameObject.Find("FailPanel"));
+        Rigidbody coach = GameObject.Find("Coach").rigidbody;
+        Assert.True(coach.velocity.magnitude > 0 && coach.angularVelocity.magnitude > 0 && !GameObject.Find("FailPanel"));
+        Assert.False(GameObject.Find("Engine").GetComponent<SWS.splineMove>().isMoving);
         Engine.Run(0.3f);
         Assert.True(GameObject.Find("FailPanel") && GameObject.Find("Canvas"));
     }
