@@ -102,6 +102,55 @@ public class VehicleLevelTests : SceneTest
     }
 
     [Fact]
+    public void BusControlsReachTheCarChangeCarMovesOnAndPassengersBoardOnTheFirstLevels()
+    {
+        GameManager gm = BusLevel(1);
+        GameObject next = Obj("Bus2");
+        foreach (string part in new[] { "CamPos", "SideCam", "engineidle" }) Off(Obj(part, next));
+        gm.Cars = car.Cars = new[] { gm.Cars[0], next };
+        gm.endpointsList = new System.Collections.Generic.List<GameObject> { gm.EndPoint, Off(Obj("EndPoint2")) };
+        (gm.Directional, gm.busLights) = (Obj<Light>("Sun", setup: l => l.intensity = 0.5f), Obj("BusLights"));
+        car.MainCamera = Obj<CarCameras>("Cameras", setup: c => c.cameras = new[] { Obj("Back"), Off(Obj("Inside")) });
+        UIControllerEdy controls = car.GetComponent<UIControllerEdy>();
+        controls.MainCamera = Obj<Camera>("Main Camera").gameObject;
+        Engine.Frame();
+        Light brake = gm.Bus.GetComponent<CarVisuals>().brakeLights[1];
+        controls.ReverseBrake();
+        controls.RightSteer();
+        controls.isBrake(true);
+        Assert.True(car.Reverse == -1 && brake.intensity == 8 && car.tempSteer == 1 && car.isBrake == 1);
+        controls.Idle();
+        controls.LeftSteer();
+        controls.Drive();
+        Assert.True(car.Forward == 1 && car.Reverse == 0 && brake.intensity == 0 && car.tempSteer == -1);
+        gm.lightActions();
+        controls.ChangeCam();
+        controls.changeCamera();
+        Assert.True(gm.Directional.intensity == 0 && !gm.busLights.activeSelf && car.MainCamera.cameras[1].activeSelf);
+        Assert.True(controls.DriveCam.activeSelf && controls.MainCamera.GetComponent<Camera>().far == 1);
+
+        gm.ChangeTargetCar();
+        Assert.True(gm.Bus == next && car.SelectedCar == next && !gm.Cars[0].activeSelf && gm.endpointsList[1].activeSelf);
+        Assert.True(next.transform.FindChild("engineidle").gameObject.activeSelf && gm.AnimatedCam.name == "SideCam");
+
+        GameObject seat = Obj("Seat", next, "Player");
+        Animator door = Obj<Animator>("car2", next, setup: a => a.enabled = false);
+        ManCollision[] men = { Obj<ManCollision>("Man1"), Obj<ManCollision>("Man2") };
+        foreach (ManCollision man in men)
+        {
+            man.canCollide = true;
+            foreach (Type t in new[] { typeof(Animator), typeof(Rigidbody), typeof(CapsuleCollider) }) man.gameObject.AddComponent(t);
+        }
+        Engine.Frame();
+        men[0].SendMessage("OnCollisionEnter", new Collision(seat));
+        Assert.True(men[0].GetComponent<Animator>().GetBool("EnterCar") && door.enabled && !men[0].GetComponent<CapsuleCollider>().enabled);
+        gm.CurrentLevelNum = 4;
+        men[1].SendMessage("OnCollisionEnter", new Collision(seat));
+        Engine.Frame();
+        Assert.False(men[1]);
+    }
+
+    [Fact]
     public void ParkingNeedsTwoSecondsHeldAfterTheLastStopAndLeavingResetsIt()
     {
         GameManager gm = BusLevel(3, 1);
@@ -320,6 +369,8 @@ public class VehicleLevelTests : SceneTest
             Obj("Cash0", b.CashPlacesParent);
             Obj("Cash1", b.CashPlacesParent);
             (b.DriveCarPlace, b.GameplayUI, b.LevelSuccessPanel, b.PausePanel) = (Obj("DrivePoint"), Obj("GameplayUI"), Panel("Success"), Panel("Pause"));
+            b.FirstDoorAnimation = Panel("Door1").GetComponent<TweenPosition>();
+            b.SecondDoorAnimation = Obj<TweenRotation>("Door2", Obj<TweenRotation>("Hinge").gameObject, setup: t => t.to = Vector3.up);
         });
         GameObject second = bank.CashPlacesParent.transform.GetChild(1).gameObject;
         Engine.Frame();
@@ -338,6 +389,12 @@ public class VehicleLevelTests : SceneTest
         bank.DrivePlaceReached();
         Engine.Run(1.1f);
         Assert.True(In(bank.LevelSuccessPanel));
+        bank.StartCoroutine(bank.OpenFirstDoor());
+        bank.StartCoroutine(bank.OpenSecondDoor());
+        Engine.Run(1.4f);
+        Assert.False(In(bank.FirstDoorAnimation.gameObject));
+        Engine.Run(1.2f);
+        Assert.True(In(bank.FirstDoorAnimation.gameObject) && bank.SecondDoorAnimation.transform.localEulerAngles.y > 0.9f);
 
         foreach (var (button, level) in new (Action, int)[] { (bank.RestartBtnPressed, 5), (bank.NextBtnPressed, 1), (bank.HomeBtnPressed, 0) })
         {
