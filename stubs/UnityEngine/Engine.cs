@@ -442,18 +442,7 @@ namespace UnityEngine
         }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue)
-        {
-            return Values.TryGetValue(key, out string v) ? v : defaultValue;
-        }
         public static void SetString(string key, string value) { Set(key, value); }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            if (File.Exists(loadedFrom)) File.Delete(loadedFrom);
-        }
     }
 
     public static class Resources
