@@ -181,6 +181,9 @@ public class GameManager : MonoBehaviour {
 		Car_Control = GameObject.Find("MAIN").GetComponent<CarMain>();
 		UI_Controller = GameObject.Find("MAIN").GetComponent<UIControllerEdy>();
 		CurrentLevelNum = PlayerPrefs.GetInt("CurrentLevel", 1);
+		// The car Start selects for the level: the first on levels 1-4 and 6, the second on 5, the third on 7.
+		if (CurrentLevelNum <= 7)
+			carIndex = CurrentLevelNum == 5 ? 1 : CurrentLevelNum == 7 ? 2 : 0;
 		Bus = Cars[carIndex];
 		CurrentLevelObject = Levels[CurrentLevelNum - 1];
 	}

@@ -15,10 +15,11 @@ public class HeroCtrl : MonoBehaviour {
 	public WeaponState weaponState;
 
 	/// <summary>
-	/// Waits a frame, so a weaponState set right after the start is the one shown.
+	/// Moves on to the next weapon state, Sword, and shows it on the Animator a frame later.
 	/// </summary>
 	IEnumerator NextWeapon()
 	{
+		weaponState = WeaponState.Sword;
 		yield return null;
 		GetComponent<Animator> ().SetInteger ("WeaponState", (int)weaponState);
 	}

@@ -6,17 +6,16 @@ public class IndicatorScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		StartCoroutine("Blink");
+		Invoke("Blink", 0.5f);
 	}
 	/// <summary>
-	/// Flips the object's active state every 0.5 seconds; the next call starts from this same
-	/// object.
+	/// Flips the object's active state every 0.5 seconds; an Invoke runs on while the object is
+	/// inactive, so it comes back on.
 	/// </summary>
-	IEnumerator Blink()
+	void Blink()
 	{
-		yield return new WaitForSeconds(0.5f);
 		gameObject.SetActive(!gameObject.activeSelf);
-		StartCoroutine("Blink");
+		Invoke("Blink", 0.5f);
 	}
 	// Update is called once per frame
 	void Update () 

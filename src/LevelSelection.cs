@@ -74,8 +74,8 @@ public class LevelSelection : MonoBehaviour, IuserInIcentivizedCallback
 
 						LevelButtons [i] = LevelBtnParent.transform.GetChild (i).gameObject;
 						// Levels are unlocked in order: button i (0-based) is enabled when i+1 <=
-						// UnlockedLevel, e.g. UnlockedLevel 2 enables the first two.
-						if (i + 1 <= UnlockedLevel) {
+						// UnlockedLevel, e.g. UnlockedLevel 2 enables the first two, or when the level was bought.
+						if (i + 1 <= UnlockedLevel || UnlockLevelList.GetUnlockLevels ().Contains (i + 1)) {
 								LevelBtnParent.transform.GetChild (i).gameObject.GetComponent<Button> ().interactable = true;
 								LevelBtnParent.transform.GetChild (i).transform.FindChild ("Lockimage").gameObject.SetActive (false);
 						} else {

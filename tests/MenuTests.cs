@@ -229,6 +229,11 @@ public class MenuTests : SceneTest
         Assert.True(third.transform.FindChild("unlock").gameObject.activeSelf);
         Assert.Equal(400, Currency.GetCoinAmount());
         Assert.Equal(new[] { 1, 2 }, UnlockLevelList.GetUnlockLevels());
+
+        levels = Levels();
+        Engine.Frame();
+        Assert.Equal(new[] { true, true, false }, Open(levels.LevelBtnParent));
+        Assert.False(levels.LevelBtnParent.transform.GetChild(1).FindChild("Lockimage").gameObject.activeSelf);
     }
 
     [Fact]

@@ -305,6 +305,7 @@ public class ShipLevelTests : SceneTest
         Assert.Equal(1, Health.PlayerSlider.value);
         Assert.True(medKit == null);
         Assert.True(bat.activeSelf && ui.weaponBtn.activeSelf && Arms.HasWeapon);
+        Assert.Equal(HeroCtrl.WeaponState.Sword, player.GetComponent<HeroCtrl>().weaponState);
         Assert.False(weapon.gameObject.activeSelf || bomb.gameObject.activeSelf);
         Assert.True(bomb.bombPickedText.gameObject.activeSelf && Arms.hasBomb);
 

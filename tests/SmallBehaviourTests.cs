@@ -26,13 +26,15 @@ public class SmallBehaviourTests : SceneTest
     }
 
     [Fact]
-    public void IndicatorSwitchesItselfOffAfterHalfASecond()
+    public void IndicatorBlinksOffAndOnEveryHalfSecond()
     {
         GameObject indicator = Obj<IndicatorScript>("Indicator").gameObject;
         Engine.Run(0.5f);
         Assert.True(indicator.activeSelf);
         Engine.Frame();
         Assert.False(indicator.activeSelf);
+        Engine.Run(0.5f);
+        Assert.True(indicator.activeSelf);
     }
 
     [Fact]

@@ -77,9 +77,11 @@ public class VehicleLevelTests : SceneTest
         Assert.Equal(10000, Currency.GetCoinAmount());
         Assert.True(gm.gameState == State.LevelSuccess && In(ui.LevelSuccessPanel) && car.isBrake == 1 && !gm.EndPoint.activeSelf);
 
-        Application.LoadLevel("Level3");
-        gm = BusLevel(3);
+        Application.LoadLevel("Level7");
+        gm = BusLevel(7);
+        gm.Cars = car.Cars = new[] { Obj("Car1"), Obj("Car2"), gm.Cars[0] };
         Engine.Frame();
+        Assert.True(gm.Bus == gm.Cars[2] && car.SelectedCar == gm.Bus && gm.carIndex == 2);
         gm.ShowTrafficText(60);
         Assert.True(gm.TrafficText.activeSelf && gm.gameState == State.None);
         gm.ShowTrafficText(60);
