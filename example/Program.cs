@@ -26,6 +26,7 @@ static class Program
     {
         T tween = go.AddComponent<T>();
         tween.duration = duration;
+        tween.enabled = false;
         return tween;
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the UI library's tweens and EventDelegate. PlayForward/PlayReverse run from `from` to `to` over
-// `duration` after `delay`, on unscaled time; at the end the tween stops and runs each handler in onFinished.
+// Stand-in for the UI library's tweens and EventDelegate. An enabled tween plays forward by itself from `from` to
+// `to` over `duration` after `delay`, on unscaled time, while its object is active; PlayForward/PlayReverse switch
+// it on in that direction. At the end the tween switches itself off and runs each handler in onFinished.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
     public float delay, duration = 1;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor, waited;
-    int direction;
+    int direction = 1;
 
     public void PlayForward() { Play(1); }
     public void PlayReverse() { Play(-1); }
@@ -31,13 +32,13 @@ public abstract class UITweener : MonoBehaviour
     {
         direction = dir;
         waited = 0;
+        enabled = true;
     }
 
     public void RemoveOnFinished(EventDelegate handler) { onFinished.Remove(handler); }
 
     void Update()
     {
-        if (direction == 0) return;
         if (waited < delay)
         {
             waited += Time.unscaledDeltaTime;
@@ -47,7 +48,7 @@ public abstract class UITweener : MonoBehaviour
         Sample(factor);
         if (factor == (direction > 0 ? 1 : 0))
         {
-            direction = 0;
+            enabled = false;
             // A copy, since handlers may remove themselves.
             foreach (EventDelegate handler in onFinished.ToArray()) handler.Execute();
         }

@@ -7,7 +7,7 @@ public class MenuTests : SceneTest
 {
     static GameObject Slide(string name, GameObject parent = null)
     {
-        return Obj<TweenPosition>(name, parent, setup: t => t.to = Vector3.up).gameObject;
+        return Obj<TweenPosition>(name, parent, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject;
     }
 
     static GameObject Slides(string name, params string[] children)
@@ -34,7 +34,7 @@ public class MenuTests : SceneTest
     MainMenu Menu()
     {
         Obj<AudioSource>("BtnTap");
-        Obj<Camera>("Main Camera", tag: "MainCamera").gameObject.AddComponent<TweenFOV>();
+        Obj<Camera>("Main Camera", tag: "MainCamera").gameObject.AddComponent<TweenFOV>().enabled = false;
         MainMenu menu = Obj<MainMenu>("Menu");
         menu.BlackImage = Obj<Image>("Black");
         menu.SoundBtn = Obj<Image>("Sound").gameObject;

@@ -38,11 +38,19 @@ public class ShipLevelTests : SceneTest
         Engine.Run(3.1f);
         Assert.Equal(Vector3.zero, cpm.ProgressSaved.transform.localPosition);
 
-        Ship("Level1Ship", "CheckPoint0", "CheckPoint1", "CheckPoint2");
+        Ship("Level1Ship", "CheckPoint0", "CheckPoint1", "CheckPoint2", "CheckPoint3", "CheckPoint4");
         Engine.Frame();
         Assert.Equal(new Vector3(20, 0, 0), player.transform.position);
         Assert.Equal(0.7f, Health.PlayerSlider.value, 4);
         Assert.True(bat.activeSelf && ui.weaponBtn.activeSelf && cpm.checkPointArray[1].activeSelf);
+
+        cpm.checkPointArray[4].SetActive(true);
+        Engine.Frame();
+        cpm.checkPointArray[4].SendMessage("OnTriggerEnter", Body);
+        Engine.Frame();
+        Assert.True(Camera.main.farClipPlane == 1 && cpm.EndActionCam.activeSelf);
+        Engine.Run(1.1f);
+        Assert.True(Camera.main.farClipPlane == 100 && !cpm.EndActionCam.activeSelf);
     }
 
     [Fact]
@@ -323,7 +331,7 @@ public class ShipLevelTests : SceneTest
 
     static Text Hidden(string name) => Off(name).AddComponent<Text>();
 
-    static GameObject Slide(string name, GameObject parent = null) => Obj<TweenPosition>(name, parent, setup: t => t.to = Vector3.up).gameObject;
+    static GameObject Slide(string name, GameObject parent = null) => Obj<TweenPosition>(name, parent, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject;
 
     static bool In(GameObject slid) => slid.transform.localPosition == Vector3.up;
 
@@ -382,6 +390,7 @@ public class ShipLevelTests : SceneTest
         prefab.SetActive(false);
 
         cpm = Obj<CheckPointManager>("CheckPoints", setup: c => c.ProgressSaved = Slide("ProgressSaved"));
+        (cpm.EndActionCam = Off("EndActionCam")).AddComponent<TweenRotation>();
         cpm.checkPointArray = new GameObject[checkpoints.Length];
         for (int i = 0; i < checkpoints.Length; i++)
         {

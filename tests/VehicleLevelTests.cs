@@ -18,7 +18,7 @@ public class VehicleLevelTests : SceneTest
         }
     }
 
-    static GameObject Panel(string name) { return Obj<TweenPosition>(name, setup: t => t.to = Vector3.up).gameObject; }
+    static GameObject Panel(string name) { return Obj<TweenPosition>(name, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject; }
 
     static bool In(GameObject panel) { return panel.transform.localPosition == Vector3.up; }
 
@@ -372,7 +372,7 @@ public class VehicleLevelTests : SceneTest
             Obj("Cash1", b.CashPlacesParent);
             (b.DriveCarPlace, b.GameplayUI, b.LevelSuccessPanel, b.PausePanel) = (Obj("DrivePoint"), Obj("GameplayUI"), Panel("Success"), Panel("Pause"));
             b.FirstDoorAnimation = Panel("Door1").GetComponent<TweenPosition>();
-            b.SecondDoorAnimation = Obj<TweenRotation>("Door2", Obj<TweenRotation>("Hinge").gameObject, setup: t => t.to = Vector3.up);
+            b.SecondDoorAnimation = Obj<TweenRotation>("Door2", Obj<TweenRotation>("Hinge", setup: t => t.enabled = false).gameObject, setup: t => (t.to, t.enabled) = (Vector3.up, false));
         });
         GameObject second = bank.CashPlacesParent.transform.GetChild(1).gameObject;
         Engine.Frame();
