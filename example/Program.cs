@@ -7,7 +7,7 @@
 // A click is a MainMenu button method, with its argument after a colon: a button's name for the methods that
 // take the button (ModeSelect:easy, BackBtnPressed:Back), a number for LevelSelected, nothing for the others
 // (PlayBtnPressed, SoundBtnPressed, MusicBtnPressed, settingsBtnPressed, settingQuit, RateBtnPressed,
-// MoreGameBtnPressed).
+// MoreGameBtnPressed). A locked level button takes no click; a click with no such method or button exits with 2.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -105,19 +105,29 @@ static class Program
         return menu;
     }
 
-    static void Click(MainMenu menu, string click)
+    // Delivers one click as the engine's UI would: a level button that is not interactable takes none. False when
+    // there is no such method or object to click.
+    static bool Click(MainMenu menu, string click)
     {
         string[] parts = click.Split(':');
+        string name = parts.Length > 1 ? parts[1] : null;
         MethodInfo method = typeof(MainMenu).GetMethod(parts[0]);
-        if (method == null) throw new ArgumentException("MainMenu has no button method " + parts[0]);
-        object[] args = null;
-        if (method.GetParameters().Length == 1)
+        Type type = method != null && method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : null;
+        Transform button = type == typeof(int) && name != null ? menu.LevelBtnParent.transform.FindChild(name)
+            : type != null && name != null && GameObject.Find(name) ? GameObject.Find(name).transform : null;
+        if (method == null || type != null && button == null)
         {
-            Type type = method.GetParameters()[0].ParameterType;
-            args = new[] { type == typeof(int) ? (object)int.Parse(parts[1]) : GameObject.Find(parts[1]) };
+            Console.WriteLine("cannot click " + click + ": " + (method == null ? "MainMenu has no button method " + parts[0] : "no button named " + name));
+            return false;
+        }
+        if (type == typeof(int) && !button.GetComponent<Button>().interactable)
+        {
+            Console.WriteLine("> " + click + ": button " + name + " is locked");
+            return true;
         }
         Console.WriteLine("> " + click);
-        method.Invoke(menu, args);
+        method.Invoke(menu, type == null ? null : new[] { type == typeof(int) ? (object)int.Parse(name) : button.gameObject });
+        return true;
     }
 
     static int Main(string[] clicks)
@@ -128,7 +138,7 @@ static class Program
         foreach (string click in clicks)
         {
             if (Application.loadedLevelName != "MainMenu") break;
-            Click(menu, click);
+            if (!Click(menu, click)) return 2;
             Engine.Run(2);
         }
         for (int i = 0; i < 10 && Application.loadedLevelName == "MainMenu"; i++) Engine.Run(1);

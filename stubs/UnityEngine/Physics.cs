@@ -83,7 +83,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public float distance;
-        public Collider collider;
     }
 
     public static class Physics
@@ -110,7 +109,7 @@ namespace UnityEngine
                     if (d > 0 && d < best)
                     {
                         best = d;
-                        hitInfo = new RaycastHit { point = origin + dir * d, distance = d, collider = col };
+                        hitInfo = new RaycastHit { point = origin + dir * d, distance = d };
                     }
                 }
             }

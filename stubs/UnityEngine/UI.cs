@@ -11,13 +11,12 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    /// <summary>The value stays between minValue and maxValue, as the engine keeps it.</summary>
+    /// <summary>The value stays between 0 and maxValue, as the engine keeps it.</summary>
     public class Slider : MonoBehaviour
     {
-        float _min, _max = 1, _value;
-        public float minValue { get { return _min; } set { _min = value; this.value = _value; } }
+        float _max = 1, _value;
         public float maxValue { get { return _max; } set { _max = value; this.value = _value; } }
-        public float value { get { return _value; } set { _value = Mathf.Clamp(value, _min, _max); } }
+        public float value { get { return _value; } set { _value = Mathf.Clamp(value, 0, _max); } }
     }
 
     public class Image : MonoBehaviour
