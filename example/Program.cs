@@ -113,8 +113,8 @@ static class Program
         string name = parts.Length > 1 ? parts[1] : null;
         MethodInfo method = typeof(MainMenu).GetMethod(parts[0]);
         Type type = method != null && method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : null;
-        Transform button = type == typeof(int) && name != null ? menu.LevelBtnParent.transform.FindChild(name)
-            : type != null && name != null && GameObject.Find(name) ? GameObject.Find(name).transform : null;
+        GameObject button = type == null || name == null ? null
+            : type == typeof(int) ? menu.LevelBtnParent.transform.FindChild(name)?.gameObject : GameObject.Find(name);
         if (method == null || type != null && button == null)
         {
             Console.WriteLine("cannot click " + click + ": " + (method == null ? "MainMenu has no button method " + parts[0] : "no button named " + name));
@@ -126,7 +126,7 @@ static class Program
             return true;
         }
         Console.WriteLine("> " + click);
-        method.Invoke(menu, type == null ? null : new[] { type == typeof(int) ? (object)int.Parse(name) : button.gameObject });
+        method.Invoke(menu, type == null ? null : new[] { type == typeof(int) ? (object)int.Parse(name) : button });
         return true;
     }
 

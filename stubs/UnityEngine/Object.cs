@@ -64,7 +64,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-
         public GameObject(string name)
         {
             this.name = name;
