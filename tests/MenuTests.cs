@@ -5,11 +5,6 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-    static GameObject Slide(string name, GameObject parent = null)
-    {
-        return Obj<TweenPosition>(name, parent, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject;
-    }
-
     static GameObject Slides(string name, params string[] children)
     {
         GameObject parent = Obj(name);

@@ -43,6 +43,15 @@ public abstract class SceneTest : IDisposable
         return c;
     }
 
+    /// <summary>An object that its TweenPosition, off until a script plays it, slides to Vector3.up.</summary>
+    protected static GameObject Slide(string name, GameObject parent = null)
+    {
+        return Obj<TweenPosition>(name, parent, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject;
+    }
+
+    /// <summary>Whether a Slide object has slid all the way in.</summary>
+    protected static bool In(GameObject slid) { return slid.transform.localPosition == Vector3.up; }
+
     public void Dispose()
     {
         Engine.Reset();

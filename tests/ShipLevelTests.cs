@@ -331,10 +331,6 @@ public class ShipLevelTests : SceneTest
 
     static Text Hidden(string name) => Off(name).AddComponent<Text>();
 
-    static GameObject Slide(string name, GameObject parent = null) => Obj<TweenPosition>(name, parent, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject;
-
-    static bool In(GameObject slid) => slid.transform.localPosition == Vector3.up;
-
     static GameObject Child(GameObject parent, string name) => parent.transform.FindChild(name).gameObject;
 
     static void Swing(GameObject weapon, GameObject target, int hits = 1)

@@ -18,13 +18,9 @@ public class VehicleLevelTests : SceneTest
         }
     }
 
-    static GameObject Panel(string name) { return Obj<TweenPosition>(name, setup: t => (t.to, t.enabled) = (Vector3.up, false)).gameObject; }
-
-    static bool In(GameObject panel) { return panel.transform.localPosition == Vector3.up; }
-
     static T Panels<T>(string name) where T : UIManager, new()
     {
-        return Obj<T>(name, setup: u => (u.GameplayUI, u.LevelSuccessPanel, u.LevelFailPanel) = (Obj("GameplayUI"), Panel("Success"), Panel("Fail")));
+        return Obj<T>(name, setup: u => (u.GameplayUI, u.LevelSuccessPanel, u.LevelFailPanel) = (Obj("GameplayUI"), Slide("Success"), Slide("Fail")));
     }
 
     static GameObject Off(GameObject go) { go.SetActive(false); return go; }
@@ -370,8 +366,8 @@ public class VehicleLevelTests : SceneTest
             b.CashPlacesParent = Obj("CashPlaces");
             Obj("Cash0", b.CashPlacesParent);
             Obj("Cash1", b.CashPlacesParent);
-            (b.DriveCarPlace, b.GameplayUI, b.LevelSuccessPanel, b.PausePanel) = (Obj("DrivePoint"), Obj("GameplayUI"), Panel("Success"), Panel("Pause"));
-            b.FirstDoorAnimation = Panel("Door1").GetComponent<TweenPosition>();
+            (b.DriveCarPlace, b.GameplayUI, b.LevelSuccessPanel, b.PausePanel) = (Obj("DrivePoint"), Obj("GameplayUI"), Slide("Success"), Slide("Pause"));
+            b.FirstDoorAnimation = Slide("Door1").GetComponent<TweenPosition>();
             b.SecondDoorAnimation = Obj<TweenRotation>("Door2", Obj<TweenRotation>("Hinge", setup: t => t.enabled = false).gameObject, setup: t => (t.to, t.enabled) = (Vector3.up, false));
         });
         GameObject second = bank.CashPlacesParent.transform.GetChild(1).gameObject;
