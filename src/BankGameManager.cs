@@ -40,6 +40,9 @@ public class BankGameManager : MonoBehaviour
 				print ("No Player Assigned");
 		}
 
+		if (GameObject.Find ("BtnTap"))
+				btnTap = GameObject.Find ("BtnTap").GetComponent<AudioSource> ();
+
 		CashPlaces = new List<GameObject> ();
 
 		// Every child starts hidden; only the first is shown, so CashPlacesParent needs at least

@@ -145,26 +145,26 @@ public class BoatController : MonoBehaviour {
 			    }
 		    }
 		
-		    // Key A and a wheel turned right both give positive yaw, and only while the boat moves
-		    // faster than 1.5.
-		    if (Input.GetKey("a") ||turnRight) {
+		    // Key D and a wheel turned right both give positive yaw (a right turn), and only while the
+		    // boat moves faster than 1.5.
+		    if (Input.GetKey("d") ||turnRight) {
 			    if (this.rigidbody.velocity.magnitude > 1.5f) {				
-				    if (Input.GetKey(KeyCode.A) || turnRight) {
+				    if (Input.GetKey(KeyCode.D) || turnRight) {
 					    _transformCache.Rotate(0, rotationFactor * Time.deltaTime,0);
 				    }
-				    else if (Input.GetKeyUp(KeyCode.A) || !turnRight) {
+				    else if (Input.GetKeyUp(KeyCode.D) || !turnRight) {
 					    _transformCache.Rotate(0, -rotationFactor * Time.deltaTime,0);
 				    }
 			    }
 		    }
 		
-		    if (Input.GetKey("d") || turnLeft) {
+		    if (Input.GetKey("a") || turnLeft) {
 			    if (this.rigidbody.velocity.magnitude > 1.5f) {
-				    if (Input.GetKey(KeyCode.D) || turnLeft) {
+				    if (Input.GetKey(KeyCode.A) || turnLeft) {
 					    _transformCache.Rotate(0, -rotationFactor * Time.deltaTime,0);
 				    }
 				
-				    else if (Input.GetKeyUp(KeyCode.D) || !turnLeft) {
+				    else if (Input.GetKeyUp(KeyCode.A) || !turnLeft) {
 					    _transformCache.Rotate(0, rotationFactor * Time.deltaTime,0);
 				    }
 			    }

@@ -30,6 +30,9 @@ public class LiftObjectScript : MonoBehaviour
 
 						hitDistance = hit.distance;
 
+				} else {
+						// Nothing below: the object has fallen off the map.
+						hit.distance = Mathf.Infinity;
 				}
 
 
@@ -44,8 +47,8 @@ public class LiftObjectScript : MonoBehaviour
 						isLifted = false;
 				}
 
-		// A gap over 30 units is treated as a fall and fails the level while play is still
-		// running.
+		// A gap over 30 units, or no ground at all, is treated as a fall and fails the level while
+		// play is still running.
 		if (hit.distance > 30f)
 		{
 			isLifted = false;

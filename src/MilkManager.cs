@@ -72,8 +72,8 @@ public class MilkManager : MonoBehaviour {
 			TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(1,0, rate/10);
 		}
 		
-		// Level 3 drains in three stages: 1 to 0.7, 0.7 to 0.3, then 0.3 to 0. Which stage runs
-		// depends on emptyCount.
+		// Level 3 drains in three stages of 5 s each: 1 to 0.7, 0.7 to 0.3, then 0.3 to 0. Which
+		// stage runs depends on emptyCount; rate starts again from 0 for the next stage.
 		if (Application.loadedLevel == 3){
 		if (emptyCount == 0){
 			TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(1,0.7f, rate/5);
@@ -81,6 +81,7 @@ public class MilkManager : MonoBehaviour {
 				if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.7f && renderer.collider) {
 				gameObject.collider.enabled = false;
 				StartCoroutine("Delay");
+				rate = 0;
 				}
 		}
 		if (emptyCount == 1){
@@ -88,6 +89,7 @@ public class MilkManager : MonoBehaviour {
 				if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.3f && renderer.collider) {
 				gameObject.collider.enabled = false;
 				StartCoroutine("Delay");
+				rate = 0;
 				}
 		}
 		if (emptyCount == 2){

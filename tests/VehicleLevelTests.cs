@@ -214,6 +214,12 @@ public class VehicleLevelTests : SceneTest
             Assert.Equal(lifted, load.isLifted);
         }
         Assert.Equal(State.LevelFail, gm.gameState);
+
+        Engine.Reset();
+        load = Forklift(out gm);
+        load.transform.position = new Vector3(200, 4, 0);
+        Engine.Frame();
+        Assert.Equal(State.LevelFail, gm.gameState);
     }
 
     CraneMovement Crane()
@@ -307,7 +313,7 @@ public class VehicleLevelTests : SceneTest
         Engine.Run(0.2f);
         Input.Release(KeyCode.A);
         float heading = boat.transform.forward.x, speed = body.velocity.z;
-        Assert.True(heading > 0 && speed > 1.5f);
+        Assert.True(heading < 0 && speed > 1.5f);
 
         boat.SpeedSlider.value = 1;
         boat.Steering.wheelAngle = -200;
@@ -355,6 +361,28 @@ public class VehicleLevelTests : SceneTest
         Assert.True(tank.fillAmount == 1 && !at[3].collider.enabled);
         Stay(at[0], player, 8);
         Assert.False(tank.fillAmount > 0 || at[0].collider.enabled);
+    }
+
+    [Fact]
+    public void Level3DrainsTheTankInStagesOfFiveSecondsEach()
+    {
+        Application.LoadLevel(3);
+        foreach (string n in new[] { "MilkBottleNum", "DropPoints_Num" }) Obj<Text>(n);
+        Obj<Slider>("FillSlider");
+        Image tank = Obj<Image>("Tank");
+        GameObject shop = Obj<MilkManager>("MilkShop", setup: m => m.TankFill_Slider = tank.gameObject).gameObject;
+        shop.AddComponent<Renderer>();
+        shop.AddComponent<BoxCollider>();
+        Collider player = Obj<BoxCollider>("Player", null, "Player");
+        Engine.Frame();
+        Stay(shop, player, 5.1f);
+        Assert.True(tank.fillAmount == 0.7f && !shop.collider.enabled);
+        Engine.Run(3.1f);
+        shop.collider.enabled = true;
+        Stay(shop, player, 1);
+        Assert.True(tank.fillAmount > 0.6f && shop.collider.enabled);
+        Stay(shop, player, 4.1f);
+        Assert.True(tank.fillAmount == 0.3f && !shop.collider.enabled);
     }
 
     [Fact]
