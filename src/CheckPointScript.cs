@@ -193,7 +193,9 @@ public class CheckPointScript : MonoBehaviour
         // The integer overload gives whole values from 2 to 5.
         float prisonerSpeed = Random.Range(2, 6);
 
-        prefabCount = new GameObject[prisonersCount];
+        // Made once, so each spawn keeps the prisoners stored before it.
+        if (prefabCount == null)
+            prefabCount = new GameObject[prisonersCount];
         positionPrisoners = new Vector3(spawnPoints[rnint].transform.position.x,
             spawnPoints[rnint].transform.position.y, spawnPoints[rnint].transform.position.z);
 

@@ -14,6 +14,7 @@ public class DoorOpenPanelScript : MonoBehaviour {
 
 	public Text DoorCountDownText , GetBombText ,GetToDoorText;
 	private float countdown;
+	private bool isClosing;
 
 	// Use this for initialization
 	void Start () {
@@ -72,8 +73,8 @@ public class DoorOpenPanelScript : MonoBehaviour {
 				TweenPosition[] move = Door.GetComponentsInChildren<TweenPosition>();
 				foreach(TweenPosition m in move)
 				{
-					// Each child tween closes the door after it finishes; CloseDoor removes the
-					// first listener again with RemoveAt(0).
+					// Each child tween calls CloseDoorAfterTime when it finishes, and the first call
+					// starts the close; CloseDoor removes each tween's listener again with RemoveAt(0).
 					m.onFinished.Add (new EventDelegate(this,"CloseDoorAfterTime"));
 					m.PlayForward();
 
@@ -108,6 +109,9 @@ public class DoorOpenPanelScript : MonoBehaviour {
 	}	
 	void CloseDoorAfterTime()
 	{
+		if(isClosing)
+			return;
+		isClosing = true;
 		GetToDoorText.gameObject.SetActive(true);
 		StartCoroutine(CloseDoor());
 	}
@@ -124,16 +128,17 @@ public class DoorOpenPanelScript : MonoBehaviour {
 			m.PlayReverse();
 		}
 		yield return new WaitForSeconds(3f);
+		isClosing = false;
 		GetComponent<BoxCollider>().enabled = true;
 	}
 	IEnumerator StartCountDown()
 	{
 		yield return new WaitForSeconds(1f);
-		// Waits 1 second but subtracts 0.5, so the shown number falls at half real speed; 15 takes
-		// about 31 seconds to drop below zero.
-		if(countdown >= 0)
+		// Waits 1 second and subtracts 1, so the shown number reaches 0 as the door closes and is
+		// hidden a second later.
+		if(countdown > 0)
 		{
-			countdown = countdown-0.5f;
+			countdown = countdown-1f;
 			DoorCountDownText.text = "00:"+Mathf.RoundToInt(countdown).ToString();
 
 			StartCoroutine(StartCountDown());

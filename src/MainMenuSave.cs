@@ -75,12 +75,16 @@ public class MainMenuSave : MonoBehaviour {
 
             
 
-            // The default of 1 means a missing HASWEAPON key counts as having the weapon.
+            // The default of 1 means a missing HASWEAPON key counts as having the weapon;
+            // LoadLevel2 has equipped it already then, so it is equipped here only if it has not.
             if (PlayerPrefs.GetInt("HASWEAPON", 1) == 1)
             {
 
+                if (!Player.GetComponent<ActiveWeapon>().HasWeapon)
+                {
                 Player.GetComponent<ActiveWeapon>().HasWeapon = true ;
                 ShowPlayerWeapon();
+                }
                 
             }else{
                 UIM.weaponBtn.SetActive(false);
@@ -113,17 +117,20 @@ public class MainMenuSave : MonoBehaviour {
     void NEWLevel1()
     {
         Game.Level1 = new Game();
+        Game.Level1.name = "Level1";
 
     }
 
     void NEWLevel2()
     {
         Game.Level2 = new Game();
+        Game.Level2.name = "Level2";
 
     }
     void NEWLevel3()
     {
         Game.Level3 = new Game();
+        Game.Level3.name = "Level3";
     }
 
     /// <summary>

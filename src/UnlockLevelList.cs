@@ -101,10 +101,11 @@ public class UnlockLevelList {
 		if(!isInitialized)
 			initialize();
 
-		// The file is gone afterwards while isInitialized stays true, so the empty list is kept
-		// and a later add saves a list without level 1.
+		// The file is gone afterwards and the next use initializes again, so a new game starts
+		// with level 1 unlocked.
 		levelsUnlockList.Clear(); // remove level 
 		UBM.Delete(); // delet save info
+		isInitialized = false;
 	}
 
 

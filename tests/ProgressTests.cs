@@ -25,7 +25,7 @@ public class ProgressTests : SceneTest
 
         tester.delete();
         Assert.False(File.Exists(file));
-        Assert.Empty(UnlockLevelList.GetUnlockLevels());
+        Assert.Equal(new[] { 1 }, UnlockLevelList.GetUnlockLevels());
     }
 
     [Fact]

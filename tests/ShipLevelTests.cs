@@ -43,6 +43,7 @@ public class ShipLevelTests : SceneTest
         Assert.Equal(new Vector3(20, 0, 0), player.transform.position);
         Assert.Equal(0.7f, Health.PlayerSlider.value, 4);
         Assert.True(bat.activeSelf && ui.weaponBtn.activeSelf && cpm.checkPointArray[1].activeSelf);
+        Assert.Equal("Level1", SaveLoad.Level1[0].name);
 
         cpm.checkPointArray[4].SetActive(true);
         Engine.Frame();
@@ -194,7 +195,7 @@ public class ShipLevelTests : SceneTest
             p.DoorCountDownText = Hidden("CountDown"); p.GetToDoorText = Hidden("GetToDoor");
         });
         automaticDoors doors = Obj<automaticDoors>("Doors");
-        GameObject leaf = Slide("Leaf", panel.Door), doorCam = Off("Camera", panel.Door), sliding = Slide("Sliding", doors.gameObject);
+        GameObject leaf = Slide("Leaf", panel.Door), leaf2 = Slide("Leaf2", panel.Door), doorCam = Off("Camera", panel.Door), sliding = Slide("Sliding", doors.gameObject);
         automaticDoorsTerminal terminal = Obj<automaticDoorsTerminal>("Terminal", setup: t => t.doors = doors);
         BoxCollider trigger = panel.gameObject.AddComponent<BoxCollider>();
         Engine.Frame();
@@ -211,9 +212,11 @@ public class ShipLevelTests : SceneTest
         Engine.Run(2);
         Assert.Equal(1000, Camera.main.farClipPlane);
         Assert.False(doorCam.activeSelf);
-        Assert.Equal("00:3", panel.DoorCountDownText.text);
-        Engine.Run(8);
-        Assert.Equal(Vector3.zero, leaf.transform.localPosition);
+        Assert.Equal("00:2", panel.DoorCountDownText.text);
+        Engine.Run(2);
+        Assert.True(panel.DoorCountDownText.text == "00:0" && !In(leaf));
+        Engine.Run(6);
+        Assert.True(leaf.transform.localPosition == Vector3.zero && leaf2.transform.localPosition == Vector3.zero);
         Assert.True(trigger.enabled);
         Assert.False(panel.DoorCountDownText.gameObject.activeSelf);
 
